@@ -204,12 +204,14 @@ namespace NorleNia.Themes
                     }
                 }
 
-                // No is treated like Yes here: closing goes ahead without saving the template.
+                // Yes saves the template before closing; No closes without saving it.
                 if (ObjectAdded)
                 {
                     DialogResult Response = MessageBox.Show(NorleNia.HelperClass.clsHelper.getError("420030"), NorleNia.HelperClass.clsHelper.getTranslation("Theme template not saved", showMessageBox: false), MessageBoxButtons.YesNoCancel, MessageBoxIcon.Warning);
                     if (Response == DialogResult.Cancel)
                         return true;
+                    if (Response == DialogResult.Yes)
+                        SaveTemplate();
                 }
                 return CanClose;
             }
@@ -1995,38 +1997,38 @@ namespace NorleNia.Themes
                         XtremePropertyGrid.PropertyGridItem SectionNameItem = SectionSettingsCategory.AddChildItem(XtremePropertyGrid.PropertyItemType.xtpItemTypeText, "Section Name", treeNode.Text);
                         SectionNameItem.ReadOnly = true;
                         SectionSettingsCategory.Expanded = true;
-                        // The grid item is filled from ToArgb, while edits are read back with
-                        // FromWin32.
-                        XtremePropertyGrid.PropertyGridItem BackColorItem = SectionSettingsCategory.AddChildItem(XtremePropertyGrid.PropertyItemType.xtpItemTypeColor, "Background Color", myreportsection.SectionFormat.BackgroundColor.ToArgb());
+                        // The grid holds colours as Win32 COLORREF integers, as edits are read
+                        // back with FromWin32.
+                        XtremePropertyGrid.PropertyGridItem BackColorItem = SectionSettingsCategory.AddChildItem(XtremePropertyGrid.PropertyItemType.xtpItemTypeColor, "Background Color", System.Drawing.ColorTranslator.ToWin32(myreportsection.SectionFormat.BackgroundColor));
                         BackColorItem.ValueMetrics.Font.Bold = true;
                         switch (myreportsection.Kind)
                         {
                             case CrystalDecisions.Shared.AreaSectionKind.Detail:
-                                BackColorItem.Value = myreportsection.SectionFormat.BackgroundColor.ToArgb();
+                                BackColorItem.Value = System.Drawing.ColorTranslator.ToWin32(myreportsection.SectionFormat.BackgroundColor);
                                 break;
                             case CrystalDecisions.Shared.AreaSectionKind.GroupFooter:
-                                BackColorItem.Value = myreportsection.SectionFormat.BackgroundColor.ToArgb();
+                                BackColorItem.Value = System.Drawing.ColorTranslator.ToWin32(myreportsection.SectionFormat.BackgroundColor);
                                 break;
                             case CrystalDecisions.Shared.AreaSectionKind.GroupHeader:
-                                BackColorItem.Value = myreportsection.SectionFormat.BackgroundColor.ToArgb();
+                                BackColorItem.Value = System.Drawing.ColorTranslator.ToWin32(myreportsection.SectionFormat.BackgroundColor);
                                 break;
                             case CrystalDecisions.Shared.AreaSectionKind.Header:
-                                BackColorItem.Value = myreportsection.SectionFormat.BackgroundColor.ToArgb();
+                                BackColorItem.Value = System.Drawing.ColorTranslator.ToWin32(myreportsection.SectionFormat.BackgroundColor);
                                 break;
                             case CrystalDecisions.Shared.AreaSectionKind.PageFooter:
-                                BackColorItem.Value = myreportsection.SectionFormat.BackgroundColor.ToArgb();
+                                BackColorItem.Value = System.Drawing.ColorTranslator.ToWin32(myreportsection.SectionFormat.BackgroundColor);
                                 break;
                             case CrystalDecisions.Shared.AreaSectionKind.PageHeader:
-                                BackColorItem.Value = myreportsection.SectionFormat.BackgroundColor.ToArgb();
+                                BackColorItem.Value = System.Drawing.ColorTranslator.ToWin32(myreportsection.SectionFormat.BackgroundColor);
                                 break;
                             case CrystalDecisions.Shared.AreaSectionKind.ReportFooter:
-                                BackColorItem.Value = myreportsection.SectionFormat.BackgroundColor.ToArgb();
+                                BackColorItem.Value = System.Drawing.ColorTranslator.ToWin32(myreportsection.SectionFormat.BackgroundColor);
                                 break;
                             case CrystalDecisions.Shared.AreaSectionKind.ReportHeader:
-                                BackColorItem.Value = myreportsection.SectionFormat.BackgroundColor.ToArgb();
+                                BackColorItem.Value = System.Drawing.ColorTranslator.ToWin32(myreportsection.SectionFormat.BackgroundColor);
                                 break;
                             case AreaSectionKind.Unknown:
-                                BackColorItem.Value = myreportsection.SectionFormat.BackgroundColor.ToArgb();
+                                BackColorItem.Value = System.Drawing.ColorTranslator.ToWin32(myreportsection.SectionFormat.BackgroundColor);
                                 break;
                             default:
                                 break;
@@ -2047,13 +2049,11 @@ namespace NorleNia.Themes
                                     XtremePropertyGrid.PropertyGridItem BoxPropertyCategory = wndPropertyGrid.AddCategory("Box Object Properties");
                                     XtremePropertyGrid.PropertyGridItem PropertyName = BoxPropertyCategory.AddChildItem(XtremePropertyGrid.PropertyItemType.xtpItemTypeText, "Name", treeNode.Text);
                                     PropertyName.ReadOnly = true;
-                                    BoxPropertyCategory.AddChildItem(XtremePropertyGrid.PropertyItemType.xtpItemTypeColor, "Background Color", boxobjectAssociatedWithThisNode.Border.BackgroundColor.ToArgb());
+                                    BoxPropertyCategory.AddChildItem(XtremePropertyGrid.PropertyItemType.xtpItemTypeColor, "Background Color", System.Drawing.ColorTranslator.ToWin32(boxobjectAssociatedWithThisNode.FillColor));
                                     BoxPropertyCategory.Id = 1;
-                                    BoxPropertyCategory.AddChildItem(XtremePropertyGrid.PropertyItemType.xtpItemTypeColor, "Line Color", boxobjectAssociatedWithThisNode.LineColor.ToArgb());
+                                    BoxPropertyCategory.AddChildItem(XtremePropertyGrid.PropertyItemType.xtpItemTypeColor, "Line Color", System.Drawing.ColorTranslator.ToWin32(boxobjectAssociatedWithThisNode.LineColor));
                                     BoxPropertyCategory.Id = 1;
-                                    // The combo always starts at "NoLine", whatever the box's
-                                    // current style is.
-                                    BoxPropertyCategory.AddChildItem(XtremePropertyGrid.PropertyItemType.xtpItemTypeText, "Line Style", "NoLine");
+                                    BoxPropertyCategory.AddChildItem(XtremePropertyGrid.PropertyItemType.xtpItemTypeText, "Line Style", boxobjectAssociatedWithThisNode.LineStyle.ToString());
                                     XtremePropertyGrid.PropertyGridItem xLineStyleItem = wndPropertyGrid.FindItem("Line Style");
                                     xLineStyleItem.Flags = XtremePropertyGrid.PropertyItemFlags.xtpFlagHasComboButton;
                                     xLineStyleItem.Constraints.Add("BlankLine", 0);
@@ -2077,17 +2077,15 @@ namespace NorleNia.Themes
                                     XtremePropertyGrid.PropertyGridItem FieldPropertyCategory = wndPropertyGrid.AddCategory("Field Object Properties");
                                     XtremePropertyGrid.PropertyGridItem FieldPropertyName = FieldPropertyCategory.AddChildItem(XtremePropertyGrid.PropertyItemType.xtpItemTypeText, "Name", treeNode.Text);
                                     FieldPropertyName.ReadOnly = true;
-                                    FontItem = FieldPropertyCategory.AddChildItem(XtremePropertyGrid.PropertyItemType.xtpItemTypeColor, "Background Color", fieldobjectAssociatedWithThisNode.Border.BackgroundColor.ToArgb());
+                                    FontItem = FieldPropertyCategory.AddChildItem(XtremePropertyGrid.PropertyItemType.xtpItemTypeColor, "Background Color", System.Drawing.ColorTranslator.ToWin32(fieldobjectAssociatedWithThisNode.Border.BackgroundColor));
                                     FieldPropertyCategory.Id = 1;
                                     FontItem.ValueMetrics.Font.Bold = true;
-                                    FontItem = FieldPropertyCategory.AddChildItem(XtremePropertyGrid.PropertyItemType.xtpItemTypeColor, "Fore Color", fieldobjectAssociatedWithThisNode.Color.ToArgb());
+                                    FontItem = FieldPropertyCategory.AddChildItem(XtremePropertyGrid.PropertyItemType.xtpItemTypeColor, "Fore Color", System.Drawing.ColorTranslator.ToWin32(fieldobjectAssociatedWithThisNode.Color));
                                     FieldPropertyCategory.Id = 1;
                                     FontItem.ValueMetrics.Font.Bold = true;
                                     FieldPropertyCategory.Expanded = true;
                                     XtremePropertyGrid.PropertyGridItem FontStyleCategory = wndPropertyGrid.AddCategory("Font");
-                                    // The font item is given a GDI font handle made by ToHfont.
-                                    // Nothing in the code shown frees it.
-                                    FontItem = FontStyleCategory.AddChildItem(XtremePropertyGrid.PropertyItemType.xtpItemTypeFont, "Font Settings", fieldobjectAssociatedWithThisNode.Font.ToHfont().ToInt32());
+                                    FontItem = FontStyleCategory.AddChildItem(XtremePropertyGrid.PropertyItemType.xtpItemTypeFont, "Font Settings", fieldobjectAssociatedWithThisNode.Font);
                                     FontItem.ValueMetrics.Font.Bold = true;
                                     FontItem = FontStyleCategory.AddChildItem(XtremePropertyGrid.PropertyItemType.xtpItemTypeCheckBox, "Bold", fieldobjectAssociatedWithThisNode.Font.Bold);
                                     FontItem.ValueMetrics.Font.Bold = true;
@@ -2108,10 +2106,10 @@ namespace NorleNia.Themes
                                         LineObject lineobjectAssociatedWithThisNode = (LineObject)myReportDocument.ReportDefinition.Sections[treeNode.Parent.Name].ReportObjects[Int32.Parse(treeNode.StateImageKey)];
                                         XtremePropertyGrid.PropertyGridItem LinePropertyName = LinePropertyCategory.AddChildItem(XtremePropertyGrid.PropertyItemType.xtpItemTypeText, "Name", treeNode.Text);
                                         LinePropertyName.ReadOnly = true;
-                                        FontItem = LinePropertyCategory.AddChildItem(XtremePropertyGrid.PropertyItemType.xtpItemTypeColor, "Line Color", lineobjectAssociatedWithThisNode.Border.BackgroundColor.ToArgb());
+                                        FontItem = LinePropertyCategory.AddChildItem(XtremePropertyGrid.PropertyItemType.xtpItemTypeColor, "Line Color", System.Drawing.ColorTranslator.ToWin32(lineobjectAssociatedWithThisNode.LineColor));
                                         LinePropertyCategory.Id = 1;
                                         FontItem.ValueMetrics.Font.Bold = true;
-                                        FontItem = LinePropertyCategory.AddChildItem(XtremePropertyGrid.PropertyItemType.xtpItemTypeText, "Line Style", "NoLine");
+                                        FontItem = LinePropertyCategory.AddChildItem(XtremePropertyGrid.PropertyItemType.xtpItemTypeText, "Line Style", lineobjectAssociatedWithThisNode.LineStyle.ToString());
                                         XtremePropertyGrid.PropertyGridItem yLineStyleItem = wndPropertyGrid.FindItem("Line Style");
                                         FontItem.ValueMetrics.Font.Bold = true;
                                         yLineStyleItem.Flags = XtremePropertyGrid.PropertyItemFlags.xtpFlagHasComboButton;
@@ -2134,10 +2132,10 @@ namespace NorleNia.Themes
                                     XtremePropertyGrid.PropertyGridItem TextPropertyCategory = wndPropertyGrid.AddCategory("TextObject Properties");
                                     XtremePropertyGrid.PropertyGridItem TextPropertyName = TextPropertyCategory.AddChildItem(XtremePropertyGrid.PropertyItemType.xtpItemTypeText, "Name", treeNode.Text);
                                     TextPropertyName.ReadOnly = true;
-                                    FontItem = TextPropertyCategory.AddChildItem(XtremePropertyGrid.PropertyItemType.xtpItemTypeColor, "Fore Color", textobjectAssociatedWithThisNode.Color.ToArgb());
+                                    FontItem = TextPropertyCategory.AddChildItem(XtremePropertyGrid.PropertyItemType.xtpItemTypeColor, "Fore Color", System.Drawing.ColorTranslator.ToWin32(textobjectAssociatedWithThisNode.Color));
                                     TextPropertyCategory.Id = 1;
                                     FontItem.ValueMetrics.Font.Bold = true;
-                                    FontItem = TextPropertyCategory.AddChildItem(XtremePropertyGrid.PropertyItemType.xtpItemTypeColor, "Background Color", textobjectAssociatedWithThisNode.Border.BackgroundColor.ToArgb());
+                                    FontItem = TextPropertyCategory.AddChildItem(XtremePropertyGrid.PropertyItemType.xtpItemTypeColor, "Background Color", System.Drawing.ColorTranslator.ToWin32(textobjectAssociatedWithThisNode.Border.BackgroundColor));
                                     TextPropertyCategory.Id = 1;
                                     FontItem.ValueMetrics.Font.Bold = true;
                                     XtremePropertyGrid.PropertyGridItem TextFontStyleCategory = wndPropertyGrid.AddCategory("Font");
@@ -2150,7 +2148,7 @@ namespace NorleNia.Themes
                                     FontItem.ValueMetrics.Font.Bold = true;
                                     FontItem = TextFontStyleCategory.AddChildItem(XtremePropertyGrid.PropertyItemType.xtpItemTypeCheckBox, "Under Line", textobjectAssociatedWithThisNode.Font.Underline);
                                     FontItem.ValueMetrics.Font.Bold = true;
-                                    FontItem = TextFontStyleCategory.AddChildItem(XtremePropertyGrid.PropertyItemType.xtpItemTypeFont, "Font Settings", textobjectAssociatedWithThisNode.Font.ToHfont().ToInt32());
+                                    FontItem = TextFontStyleCategory.AddChildItem(XtremePropertyGrid.PropertyItemType.xtpItemTypeFont, "Font Settings", textobjectAssociatedWithThisNode.Font);
                                     FontItem.ValueMetrics.Font.Bold = true;
                                     TextFontStyleCategory.Expanded = true;
                                     TextPropertyCategory.Expanded = true;
@@ -3023,6 +3021,18 @@ namespace NorleNia.Themes
             }
         }
 
+        private void miSaveTemplate_Click(object sender, System.EventArgs e)
+        {
+            try
+            {
+                SaveTemplate();
+            }
+            catch (Exception ex)
+            {
+                throw ex;
+            }
+        }
+
         protected override void Dispose(bool disposing)
         {
             if (disposing && (components != null))
@@ -3153,6 +3163,7 @@ namespace NorleNia.Themes
             this.wndTaskPanel.Size = new System.Drawing.Size(293, 514);
             this.wndTaskPanel.TabIndex = 4;
             this.wndTaskPanel.ItemClick += new AxXtremeTaskPanel._DTaskPanelEvents_ItemClickEventHandler(this.wndTaskPanel_ItemClick);
+            this.wndTaskPanel.GroupExpanding += new AxXtremeTaskPanel._DTaskPanelEvents_GroupExpandingEventHandler(this.wndTaskPanel_GroupExpanding);
             // 
             // wndPropertyGrid
             // 
@@ -3280,6 +3291,7 @@ namespace NorleNia.Themes
             this.miSaveTemplate.Name = "miSaveTemplate";
             this.miSaveTemplate.Size = new System.Drawing.Size(163, 22);
             this.miSaveTemplate.Text = "Save Template";
+            this.miSaveTemplate.Click += new System.EventHandler(this.miSaveTemplate_Click);
             // 
             // toolStripSeparator6
             // 
