@@ -366,6 +366,12 @@ namespace AxXtremePropertyGrid
             }
         }
 
+        protected override void OnResize(EventArgs e)
+        {
+            base.OnResize(e);
+            Changed();
+        }
+
         protected override void OnHandleCreated(EventArgs e)
         {
             base.OnHandleCreated(e);
@@ -381,7 +387,7 @@ namespace AxXtremePropertyGrid
                 Controls[0].Dispose();
             }
             int Top = 0;
-            int Width = ClientSize.Width;
+            int Width = ClientSize.Width - SystemInformation.VerticalScrollBarWidth;
             int CaptionWidth = Width * 9 / 20;
             bool Office = VisualTheme == XtremeTaskPanel.StandInVisualTheme.Office;
             foreach (PropertyGridItem Category in Categories.List)

@@ -363,7 +363,7 @@ namespace AxXtremeTaskPanel
                 return;
             int Top = AutoScrollPosition.Y;
             // The width leaves room for the vertical scroll bar, so that nothing needs a horizontal one.
-            int Width = ClientSize.Width - (VerticalScroll.Visible ? 0 : SystemInformation.VerticalScrollBarWidth);
+            int Width = ClientSize.Width - SystemInformation.VerticalScrollBarWidth;
             foreach (TaskPanelGroup Group in Groups.List)
             {
                 Group.Header.SetBounds(0, Top, Width, HeaderHeight);
