@@ -38,19 +38,8 @@ namespace XtremePropertyGrid
         XtremeTaskPanel.ResourceImages ResourceImages { get; }
     }
 
-    /// <summary>
-    /// Keeps the licence string it is given; the stand-in has no licence logic and checks nothing.
-    /// </summary>
-    public class PropertyGridGlobalSettingsClass : PropertyGridGlobalSettings
+    public class PropertyGridGlobalSettingsClass : XtremeTaskPanel.StandInGlobalSettings, PropertyGridGlobalSettings
     {
-        private readonly XtremeTaskPanel.ResourceImages Images = new XtremeTaskPanel.ResourceImages();
-
-        public string License { get; set; }
-
-        public XtremeTaskPanel.ResourceImages ResourceImages
-        {
-            get { return Images; }
-        }
     }
 
     /// <summary>

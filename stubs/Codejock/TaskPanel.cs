@@ -50,9 +50,10 @@ namespace XtremeTaskPanel
     }
 
     /// <summary>
-    /// Keeps the licence string it is given; the stand-in has no licence logic and checks nothing.
+    /// The global settings of either control. It keeps the licence string it is given; the
+    /// stand-in has no licence logic and checks nothing.
     /// </summary>
-    public class TaskPanelGlobalSettingsClass : TaskPanelGlobalSettings
+    public abstract class StandInGlobalSettings
     {
         private readonly ResourceImages Images = new ResourceImages();
 
@@ -62,6 +63,10 @@ namespace XtremeTaskPanel
         {
             get { return Images; }
         }
+    }
+
+    public class TaskPanelGlobalSettingsClass : StandInGlobalSettings, TaskPanelGlobalSettings
+    {
     }
 
     public class TaskPanelGroups
