@@ -875,7 +875,7 @@ namespace NorleNia.Themes
                             }
                             else
                             {
-                                fnt = new Font(ComField.Font, ComField.Font.Style ^ FontStyle.Underline);
+                                fnt = new Font(ComField.Font, ComField.Font.Style & ~FontStyle.Underline);
                             }
                             ComField.ApplyFont(fnt);
 
@@ -894,7 +894,7 @@ namespace NorleNia.Themes
                                 }
                                 else
                                 {
-                                    fnt = new Font(ComText.Font, ComText.Font.Style ^ FontStyle.Underline);
+                                    fnt = new Font(ComText.Font, ComText.Font.Style & ~FontStyle.Underline);
                                 }
                                 ComText.ApplyFont(fnt);
                             }
@@ -929,7 +929,7 @@ namespace NorleNia.Themes
                             }
                             else
                             {
-                                fnt = new Font(ComField.Font, ComField.Font.Style ^ FontStyle.Strikeout);
+                                fnt = new Font(ComField.Font, ComField.Font.Style & ~FontStyle.Strikeout);
                             }
                             ComField.ApplyFont(fnt);
 
@@ -948,7 +948,7 @@ namespace NorleNia.Themes
                                 }
                                 else
                                 {
-                                    fnt = new Font(ComText.Font, ComText.Font.Style ^ FontStyle.Strikeout);
+                                    fnt = new Font(ComText.Font, ComText.Font.Style & ~FontStyle.Strikeout);
                                 }
                                 ComText.ApplyFont(fnt);
                             }
@@ -982,7 +982,7 @@ namespace NorleNia.Themes
                             }
                             else
                             {
-                                fnt = new Font(ComField.Font, ComField.Font.Style ^ FontStyle.Italic);
+                                fnt = new Font(ComField.Font, ComField.Font.Style & ~FontStyle.Italic);
                             }
                             ComField.ApplyFont(fnt);
                         }
@@ -1000,7 +1000,7 @@ namespace NorleNia.Themes
                                 }
                                 else
                                 {
-                                    fnt = new Font(ComText.Font, ComText.Font.Style ^ FontStyle.Italic);
+                                    fnt = new Font(ComText.Font, ComText.Font.Style & ~FontStyle.Italic);
                                 }
                                 ComText.ApplyFont(fnt);
 
@@ -1034,7 +1034,7 @@ namespace NorleNia.Themes
                             }
                             else
                             {
-                                fnt = new Font(ComField.Font, ComField.Font.Style ^ FontStyle.Bold);
+                                fnt = new Font(ComField.Font, ComField.Font.Style & ~FontStyle.Bold);
                             }
                             ComField.ApplyFont(fnt);
 
@@ -1053,7 +1053,7 @@ namespace NorleNia.Themes
                                 }
                                 else
                                 {
-                                    fnt = new Font(ComText.Font, ComText.Font.Style ^ FontStyle.Bold);
+                                    fnt = new Font(ComText.Font, ComText.Font.Style & ~FontStyle.Bold);
                                 }
                                 ComText.ApplyFont(fnt);
                             }

@@ -18,6 +18,8 @@ namespace ThemeDesigner.Tests
     {
         private static readonly int Ocean = ColorTranslator.FromWin32(7949855).ToArgb();
         private static readonly int Red = ColorTranslator.ToWin32(Color.Red);
+        private static readonly string[] Styles = { "Bold", "Italic", "Under Line", "Strike Out" };
+        private const FontStyle AllStyles = FontStyle.Bold | FontStyle.Italic | FontStyle.Underline | FontStyle.Strikeout;
 
         private static string StoredTheme(Designer d, string Name, string XPath)
         {
@@ -126,11 +128,25 @@ namespace ThemeDesigner.Tests
                     Assert.True(d.Object<TextObject>("PageHeaderSection1", "CityHeading").Font.Italic);
                     Assert.False(d.Object<TextObject>("PageHeaderSection1", "FuzzyRunDate").Font.Italic);
 
+                    // Unticking a style takes it off every object of the kind, also off those without it.
+                    d.Object<TextObject>("PageHeaderSection1", "CustomerHeading").ApplyFont(new Font("DejaVu Sans", 10f, AllStyles));
+                    d.Object<TextObject>("PageHeaderSection1", "CityHeading").ApplyFont(new Font("DejaVu Sans", 10f));
+                    foreach (string Style in Styles)
+                        d.Edit(Style, false);
+                    Assert.Equal(FontStyle.Regular, d.Object<TextObject>("PageHeaderSection1", "CustomerHeading").Font.Style);
+                    Assert.Equal(FontStyle.Regular, d.Object<TextObject>("PageHeaderSection1", "CityHeading").Font.Style);
+
                     d.Select("Report Footer 1", "Box Items");
                     d.Edit("Line Style", "DashLine");
                     Assert.Equal(LineStyle.DashLine, d.Object<BoxObject>("ReportFooterSection1", "TotalBox").LineStyle);
 
+                    d.Object<FieldObject>("DetailSection1", "CustomerName").ApplyFont(new Font("DejaVu Sans", 10f, AllStyles));
                     d.Select("Detail Section 1", "Database Items");
+                    foreach (string Style in Styles)
+                        d.Edit(Style, false);
+                    Assert.Equal(FontStyle.Regular, d.Object<FieldObject>("DetailSection1", "City").Font.Style);
+                    Assert.Equal(FontStyle.Regular, d.Object<FieldObject>("DetailSection1", "CustomerName").Font.Style);
+
                     d.Edit("Font Settings", new Font("DejaVu Serif", 12f, FontStyle.Italic | FontStyle.Underline));
                     Assert.Equal("DejaVu Serif", d.Object<FieldObject>("DetailSection1", "City").Font.Name);
                     Assert.True(d.Object<FieldObject>("DetailSection1", "CustomerName").Font.Underline);
