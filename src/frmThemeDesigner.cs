@@ -1847,7 +1847,8 @@ namespace NorleNia.Themes
                     {
                         _LineObject.ObjectFormat.EnableSuppress = false;
                         // The stored numbers are CrystalDecisions LineStyle values, so a direct
-                        // cast restores them: 1 single, 2 double, 3 dash, 4 dot.
+                        // cast restores them: 1 single, 2 double, 3 dash, 4 dot,
+                        // 5 blank, 6 first invalid.
                         _LineObject.LineStyle = (LineStyle)Int32.Parse(LineNode.Attributes.GetNamedItem("LineStyle").Value);
                     }
                 }
@@ -2495,9 +2496,11 @@ namespace NorleNia.Themes
                 {
                     switch (MyLineObject.LineStyle)
                     {
-                        // BlankLine and FirstInvalidLineStyle write no LineStyle attribute at all.
                         case CrystalDecisions.Shared.LineStyle.BlankLine:
+                            AddXmlLineStyle("5", LineNode);
+                            break;
                         case CrystalDecisions.Shared.LineStyle.FirstInvalidLineStyle:
+                            AddXmlLineStyle("6", LineNode);
                             break;
                         case CrystalDecisions.Shared.LineStyle.DashLine:
                             AddXmlLineStyle("3", LineNode);
@@ -2774,7 +2777,11 @@ namespace NorleNia.Themes
                         AddXmlLineStyle("1", BoxNode);
                         break;
                     case CrystalDecisions.Shared.LineStyle.BlankLine:
+                        AddXmlLineStyle("5", BoxNode);
+                        break;
                     case CrystalDecisions.Shared.LineStyle.FirstInvalidLineStyle:
+                        AddXmlLineStyle("6", BoxNode);
+                        break;
                     default:
                         break;
                 }

@@ -165,6 +165,10 @@ namespace ThemeDesigner.Tests
                 using (Designer d = new Designer("Mine"))
                 {
                     d.ClickLink("Mine");
+                    d.Select("Report Header 1", "Box Items");
+                    d.Edit("Line Style", "BlankLine");
+                    d.Select("Report Header 1", "Line Items");
+                    d.Edit("Line Style", "BlankLine");
                     d.Select("Report Header 1");
                     d.Edit("Background Color", Red);
                     d.Click("miSave");
@@ -174,6 +178,9 @@ namespace ThemeDesigner.Tests
                     d.ClickLink("No Theme");
                     d.ClickLink("Mine");
                     Assert.Equal(Color.Red.ToArgb(), d.Section("ReportHeaderSection1").SectionFormat.BackgroundColor.ToArgb());
+                    Assert.Equal(LineStyle.BlankLine, d.Object<BoxObject>("ReportHeaderSection1", "TitleBox").LineStyle);
+                    Assert.Equal(LineStyle.BlankLine, d.Object<LineObject>("ReportHeaderSection1", "Line1").LineStyle);
+                    d.AssertAnswered();
                 }
             });
         }
