@@ -2858,7 +2858,7 @@ namespace NorleNia.Themes
                     DialogResult Response = MessageBox.Show(NorleNia.HelperClass.clsHelper.getTranslation(NorleNia.HelperClass.clsHelper.getError("420029", SelectedThemeName), showMessageBox: false), NorleNia.HelperClass.clsHelper.getTranslation("Save", showMessageBox: false), MessageBoxButtons.YesNo, MessageBoxIcon.Warning);
                     if (Response == DialogResult.Yes)
                     {
-                        if (!SelectedTheme.IsCustomized)
+                        if (SelectedTheme == null || !SelectedTheme.IsCustomized)
                         {
                             frmThemeSaveAs frm = new frmThemeSaveAs();
                             frm.ShowDialog(this);

@@ -226,6 +226,17 @@ namespace ThemeDesigner.Tests
                     d.AssertAnswered();
                     Assert.DoesNotContain("*", d.Form.Text);
                     Assert.Equal(Red.ToString(), StoredTheme(d, "Sea", "//ReportHeader[@Name='ReportHeader1']/@BackColor"));
+
+                    // Edits under No Theme are saved through Save As.
+                    d.ClickLink("No Theme");
+                    d.Select("Report Header 1");
+                    d.Edit("Background Color", Red);
+                    d.Expect("Save", Designer.Press("Yes"));
+                    d.Expect("Save Theme As", Designer.Press("OK", "Pond"), typeof(frmThemeSaveAs));
+                    d.ClickLink("Autumn");
+                    d.AssertAnswered();
+                    Assert.DoesNotContain("*", d.Form.Text);
+                    Assert.Equal(Red.ToString(), StoredTheme(d, "Pond", "//ReportHeader[@Name='ReportHeader1']/@BackColor"));
                 }
             });
         }
