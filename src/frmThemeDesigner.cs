@@ -134,6 +134,7 @@ namespace NorleNia.Themes
             catch (Exception ex)
             {
                 MessageBox.Show(ex.Message, NorleNia.HelperClass.clsHelper.getTranslation("Error on Form Closing", showMessageBox: false), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                e.Cancel = true;
             }
         }
 

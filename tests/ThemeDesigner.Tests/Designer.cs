@@ -66,6 +66,7 @@ namespace ThemeDesigner.Tests
         public readonly frmThemeDesigner Form;
         public readonly List<string> Unexpected = new List<string>();
         private readonly BackOfficeServer Server;
+        private readonly int Port;
         private readonly Queue<KeyValuePair<Func<Form, bool>, Action<Form>>> Dialogs = new Queue<KeyValuePair<Func<Form, bool>, Action<Form>>>();
         private readonly System.Windows.Forms.Timer Answerer = new System.Windows.Forms.Timer();
 
@@ -78,7 +79,7 @@ namespace ThemeDesigner.Tests
             }
             TcpListener Probe = new TcpListener(IPAddress.Loopback, 0);
             Probe.Start();
-            int Port = ((IPEndPoint)Probe.LocalEndpoint).Port;
+            Port = ((IPEndPoint)Probe.LocalEndpoint).Port;
             Probe.Stop();
             Server.Start(Port);
             SetStatic("BOServerAddress", "http://127.0.0.1:" + Port + "/");
@@ -142,6 +143,11 @@ namespace ThemeDesigner.Tests
         public void StopServer()
         {
             Server.Stop();
+        }
+
+        public void StartServer()
+        {
+            Server.Start(Port);
         }
 
         public TaskPanelGroup Group(int Id)

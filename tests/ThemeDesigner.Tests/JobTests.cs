@@ -256,6 +256,17 @@ namespace ThemeDesigner.Tests
                     Designer.Pump();
                     Assert.False(d.Form.IsDisposed);
 
+                    // A save that fails keeps the designer open with its changes.
+                    d.StopServer();
+                    d.Expect("Theme not saved", Designer.Press("Yes"));
+                    d.Expect("Save Theme As", Designer.Press("OK", "Sea"), typeof(frmThemeSaveAs));
+                    d.Expect("Error on Form Closing", Designer.Press("OK"));
+                    d.Form.Close();
+                    Designer.Pump();
+                    Assert.False(d.Form.IsDisposed);
+                    Assert.EndsWith(" *", d.Form.Text);
+                    d.StartServer();
+
                     typeof(frmThemeDesigner).GetField("ObjectAdded", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(d.Form, true);
                     d.Expect("Theme not saved", Designer.Press("No"));
                     d.Expect("Theme template not saved", Designer.Press("Yes"));
