@@ -337,6 +337,11 @@ namespace NorleNia.Themes
                 // The copy is overwritten each time, so reselecting "No Theme" starts again from
                 // the server file.
                 File.Copy(TempPath, TempTempPath, true);
+                if (myReportDocument != null)
+                {
+                    myReportDocument.Close();
+                    myReportDocument.Dispose();
+                }
                 myReportDocument = new CrystalDecisions.CrystalReports.Engine.ReportDocument();
                 // The report is loaded from the fetched file. Later theme edits change only this
                 // in-memory document, never the file itself.
