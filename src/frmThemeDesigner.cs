@@ -408,10 +408,10 @@ namespace NorleNia.Themes
         {
             XmlNodeList StandardNode = null;
             XmlNodeList CustomizedNode = null;
-            Theme objThemeCollection = null;
+            Theme objStandardTheme = null;
             Theme objCustomizedTheme = null;
-            TaskPanelGroup MyPanelGroups = wndTaskPanel.Groups.Find(0);
-            TaskPanelGroupItems MyPanelItems = MyPanelGroups.Items;
+            TaskPanelGroup MyPanelGroup = wndTaskPanel.Groups.Find(0);
+            TaskPanelGroupItems MyPanelItems = MyPanelGroup.Items;
             // The items are cleared first, so repeated calls (after Save As, for example) do not
             // duplicate links.
             MyPanelItems.Clear();
@@ -421,33 +421,33 @@ namespace NorleNia.Themes
                 StandardNode = xmlThemeList.SelectNodes("//Query/StandardThemes/FileName");
                 CustomizedNode = xmlThemeList.SelectNodes("//Query/CustomizedThemes/FileName");
                 int Indexer = 0;
-                objThemeCollection = new Theme();
+                objStandardTheme = new Theme();
                 string MyName = "No Theme";
-                objThemeCollection.Name = MyName;
-                objThemeCollection.IsCustomized = false;
-                objThemeCollection.XmlThemeDoc = null;
+                objStandardTheme.Name = MyName;
+                objStandardTheme.IsCustomized = false;
+                objStandardTheme.XmlThemeDoc = null;
                 // "No Theme" always takes the first slot. Its XmlThemeDoc stays null, and
                 // ThemeSelectionChanged reloads the plain report for it instead of applying a
                 // theme.
                 MyPanelItems.Add(Indexer, HelperClass.clsHelper.getTranslation("No Theme", showMessageBox: false), XTPTaskPanelItemType.xtpTaskItemTypeLink, null);
-                HelperClass.clsModule.MyThemeCollection.Add(objThemeCollection);
+                HelperClass.clsModule.MyThemeCollection.Add(objStandardTheme);
                 MyName = null;
                 foreach (XmlNode sect in StandardNode)
                 {
                     Indexer += 1;
-                    objThemeCollection = new Theme();
+                    objStandardTheme = new Theme();
                     string strName = sect.InnerXml.ToString().Trim();
                     // The last four characters of the returned file name are dropped. For example,
                     // a 9-character "Ocean.xml" becomes "Ocean". A name shorter than four
                     // characters throws here.
                     strName = strName.Substring(0, strName.Length - 4);
-                    objThemeCollection.Name = strName;
-                    objThemeCollection.IsCustomized = false;
+                    objStandardTheme.Name = strName;
+                    objStandardTheme.IsCustomized = false;
                     // XmlThemeDoc is left null so that the theme file is only fetched from the
                     // server when the theme is first shown (see ShowTheme).
-                    objThemeCollection.XmlThemeDoc = null;
-                    MyPanelItems.Add(Indexer, objThemeCollection.Name.ToString(), XTPTaskPanelItemType.xtpTaskItemTypeLink, null);
-                    HelperClass.clsModule.MyThemeCollection.Add(objThemeCollection);
+                    objStandardTheme.XmlThemeDoc = null;
+                    MyPanelItems.Add(Indexer, objStandardTheme.Name.ToString(), XTPTaskPanelItemType.xtpTaskItemTypeLink, null);
+                    HelperClass.clsModule.MyThemeCollection.Add(objStandardTheme);
                 }
                 foreach (XmlNode sect in CustomizedNode)
                 {
@@ -470,9 +470,9 @@ namespace NorleNia.Themes
             {
                 StandardNode = null;
                 CustomizedNode = null;
-                objThemeCollection = null;
+                objStandardTheme = null;
                 objCustomizedTheme = null;
-                MyPanelGroups = null;
+                MyPanelGroup = null;
             }
         }
 
@@ -511,41 +511,41 @@ namespace NorleNia.Themes
                             // Level-2 nodes carry their ReportObjectKind in Tag and sit under a
                             // section node whose Name is the Crystal section name (see AddTreeNode
                             // and GetReportObject).
-                            ReportObjectKind ReportLevel2 = (CrystalDecisions.Shared.ReportObjectKind)panelRptObjectsTreeView.SelectedNode.Tag;
+                            ReportObjectKind SelectedObjectType = (CrystalDecisions.Shared.ReportObjectKind)panelRptObjectsTreeView.SelectedNode.Tag;
                             MySectionName = panelRptObjectsTreeView.SelectedNode.Parent.Name;
 
                             switch (e.item.Caption)
                             {
                                 case "Bold":
-                                    UpdateFontBoldDetils(MySectionName, ReportLevel2, Boolean.Parse(e.item.Value.ToString()));
+                                    UpdateFontBoldDetils(MySectionName, SelectedObjectType, Boolean.Parse(e.item.Value.ToString()));
                                     break;
                                 case "Italic":
-                                    UpdateFontItalicDetils(MySectionName, ReportLevel2, Boolean.Parse(e.item.Value.ToString()));
+                                    UpdateFontItalicDetils(MySectionName, SelectedObjectType, Boolean.Parse(e.item.Value.ToString()));
                                     break;
                                 case "Strike Out":
-                                    UpdateFontStrikeDetils(MySectionName, ReportLevel2, Boolean.Parse(e.item.Value.ToString()));
+                                    UpdateFontStrikeDetils(MySectionName, SelectedObjectType, Boolean.Parse(e.item.Value.ToString()));
                                     break;
                                 case "Under Line":
-                                    UpdateFontUnderlineDetils(MySectionName, ReportLevel2, Boolean.Parse(e.item.Value.ToString()));
+                                    UpdateFontUnderlineDetils(MySectionName, SelectedObjectType, Boolean.Parse(e.item.Value.ToString()));
                                     break;
                                 case "Line Color":
-                                    UpdateLineColorDetails(MySectionName, ReportLevel2, System.Drawing.ColorTranslator.FromWin32(Convert.ToInt32(e.item.Value)));
+                                    UpdateLineColorDetails(MySectionName, SelectedObjectType, System.Drawing.ColorTranslator.FromWin32(Convert.ToInt32(e.item.Value)));
                                     break;
                                 case "Line Style":
-                                    UpdateLineStyleDetails(MySectionName, ReportLevel2, e.item.Value);
+                                    UpdateLineStyleDetails(MySectionName, SelectedObjectType, e.item.Value);
                                     break;
 
                                 case "Line Thickness":
-                                    UpdateLineThicknessDetails(MySectionName, ReportLevel2, Int32.Parse(e.item.Value.ToString()));
+                                    UpdateLineThicknessDetails(MySectionName, SelectedObjectType, Int32.Parse(e.item.Value.ToString()));
                                     break;
                                 case "Drop Shadow":
-                                    UpdateDropShadowDetails(MySectionName, ReportLevel2, Boolean.Parse(e.item.Value.ToString()));
+                                    UpdateDropShadowDetails(MySectionName, SelectedObjectType, Boolean.Parse(e.item.Value.ToString()));
                                     break;
                                 case "Background Color":
-                                    UpdateBackColor(MySectionName, ReportLevel2, System.Drawing.ColorTranslator.FromWin32(Convert.ToInt32(e.item.Value)));
+                                    UpdateBackColor(MySectionName, SelectedObjectType, System.Drawing.ColorTranslator.FromWin32(Convert.ToInt32(e.item.Value)));
                                     break;
                                 case "Fore Color":
-                                    UpdateForeColor(MySectionName, ReportLevel2, System.Drawing.ColorTranslator.FromWin32(Convert.ToInt32(e.item.Value)));
+                                    UpdateForeColor(MySectionName, SelectedObjectType, System.Drawing.ColorTranslator.FromWin32(Convert.ToInt32(e.item.Value)));
                                     break;
 
                                 case "Font Settings":
@@ -599,7 +599,7 @@ namespace NorleNia.Themes
                                         // that null is then passed on to UpdateFontNameDetils.
                                         fnt = new Font(fontItem.FontFaceName, Convert.ToSingle(fontItem.FontSize), FontStyleToUse);
                                     }
-                                    UpdateFontNameDetils(MySectionName, ReportLevel2, fnt);
+                                    UpdateFontNameDetils(MySectionName, SelectedObjectType, fnt);
                                     break;
                                 default:
                                     break;
@@ -687,8 +687,8 @@ namespace NorleNia.Themes
                     {
                         if (MySection.ReportObjects[i] is LineObject)
                         {
-                            LineObject RptComBox = (LineObject)MySection.ReportObjects[i];
-                            RptComBox.LineThickness = LineThickness;
+                            LineObject RptComLine = (LineObject)MySection.ReportObjects[i];
+                            RptComLine.LineThickness = LineThickness;
                         }
                     }
                 }
@@ -752,18 +752,18 @@ namespace NorleNia.Themes
                     {
                         if (MySection.ReportObjects[i] is LineObject)
                         {
-                            LineObject RptComBox = (LineObject)MySection.ReportObjects[i];
+                            LineObject RptComLine = (LineObject)MySection.ReportObjects[i];
                             // Lines are not given NoLine directly. Instead, "no line" hides the
                             // line by suppressing it, and any other style shows it again.
                             // AddXmlLineObject writes a suppressed line as style "0" to match.
                             if (LineStyleNative == LineStyle.NoLine)
                             {
-                                RptComBox.ObjectFormat.EnableSuppress = true;
+                                RptComLine.ObjectFormat.EnableSuppress = true;
                             }
                             else
                             {
-                                RptComBox.ObjectFormat.EnableSuppress = false;
-                                RptComBox.LineStyle = LineStyleNative;
+                                RptComLine.ObjectFormat.EnableSuppress = false;
+                                RptComLine.LineStyle = LineStyleNative;
                             }
                         }
                     }
@@ -841,8 +841,8 @@ namespace NorleNia.Themes
                     {
                         if (MySection.ReportObjects[i] is LineObject)
                         {
-                            LineObject RptComBox = (LineObject)MySection.ReportObjects[i];
-                            RptComBox.LineColor = LineColor;
+                            LineObject RptComLine = (LineObject)MySection.ReportObjects[i];
+                            RptComLine.LineColor = LineColor;
                         }
                     }
                 }
@@ -2061,16 +2061,16 @@ namespace NorleNia.Themes
                                     BoxPropertyCategory.AddChildItem(XtremePropertyGrid.PropertyItemType.xtpItemTypeColor, "Line Color", System.Drawing.ColorTranslator.ToWin32(boxobjectAssociatedWithThisNode.LineColor));
                                     BoxPropertyCategory.Id = 1;
                                     BoxPropertyCategory.AddChildItem(XtremePropertyGrid.PropertyItemType.xtpItemTypeText, "Line Style", boxobjectAssociatedWithThisNode.LineStyle.ToString());
-                                    XtremePropertyGrid.PropertyGridItem xLineStyleItem = wndPropertyGrid.FindItem("Line Style");
-                                    xLineStyleItem.Flags = XtremePropertyGrid.PropertyItemFlags.xtpFlagHasComboButton;
-                                    xLineStyleItem.Constraints.Add("BlankLine", 0);
-                                    xLineStyleItem.Constraints.Add("DashLine", 1);
-                                    xLineStyleItem.Constraints.Add("DotLine", 2);
-                                    xLineStyleItem.Constraints.Add("DoubleLine", 3);
-                                    xLineStyleItem.Constraints.Add("FirstInvalidLineStyle", 4);
-                                    xLineStyleItem.Constraints.Add("NoLine", 5);
-                                    xLineStyleItem.Constraints.Add("SingleLine", 6);
-                                    xLineStyleItem.Expanded = true;
+                                    XtremePropertyGrid.PropertyGridItem BoxLineStyleItem = wndPropertyGrid.FindItem("Line Style");
+                                    BoxLineStyleItem.Flags = XtremePropertyGrid.PropertyItemFlags.xtpFlagHasComboButton;
+                                    BoxLineStyleItem.Constraints.Add("BlankLine", 0);
+                                    BoxLineStyleItem.Constraints.Add("DashLine", 1);
+                                    BoxLineStyleItem.Constraints.Add("DotLine", 2);
+                                    BoxLineStyleItem.Constraints.Add("DoubleLine", 3);
+                                    BoxLineStyleItem.Constraints.Add("FirstInvalidLineStyle", 4);
+                                    BoxLineStyleItem.Constraints.Add("NoLine", 5);
+                                    BoxLineStyleItem.Constraints.Add("SingleLine", 6);
+                                    BoxLineStyleItem.Expanded = true;
 
                                     BoxPropertyCategory.Expanded = true;
                                     FontItem = BoxPropertyCategory.AddChildItem(XtremePropertyGrid.PropertyItemType.xtpItemTypeNumber, "Line Thickness", boxobjectAssociatedWithThisNode.LineThickness);
@@ -2117,18 +2117,18 @@ namespace NorleNia.Themes
                                         LinePropertyCategory.Id = 1;
                                         FontItem.ValueMetrics.Font.Bold = true;
                                         FontItem = LinePropertyCategory.AddChildItem(XtremePropertyGrid.PropertyItemType.xtpItemTypeText, "Line Style", lineobjectAssociatedWithThisNode.LineStyle.ToString());
-                                        XtremePropertyGrid.PropertyGridItem yLineStyleItem = wndPropertyGrid.FindItem("Line Style");
+                                        XtremePropertyGrid.PropertyGridItem LineStyleItem = wndPropertyGrid.FindItem("Line Style");
                                         FontItem.ValueMetrics.Font.Bold = true;
-                                        yLineStyleItem.Flags = XtremePropertyGrid.PropertyItemFlags.xtpFlagHasComboButton;
-                                        yLineStyleItem.Constraints.Add("BlankLine", 0);
-                                        yLineStyleItem.Constraints.Add("DashLine", 1);
-                                        yLineStyleItem.Constraints.Add("DotLine", 2);
-                                        yLineStyleItem.Constraints.Add("DoubleLine", 3);
-                                        yLineStyleItem.Constraints.Add("FirstInvalidLineStyle", 4);
-                                        yLineStyleItem.Constraints.Add("NoLine", 5);
-                                        yLineStyleItem.Constraints.Add("SingleLine", 6);
-                                        yLineStyleItem.Expanded = true;
-                                        yLineStyleItem.ValueMetrics.Font.Bold = true;
+                                        LineStyleItem.Flags = XtremePropertyGrid.PropertyItemFlags.xtpFlagHasComboButton;
+                                        LineStyleItem.Constraints.Add("BlankLine", 0);
+                                        LineStyleItem.Constraints.Add("DashLine", 1);
+                                        LineStyleItem.Constraints.Add("DotLine", 2);
+                                        LineStyleItem.Constraints.Add("DoubleLine", 3);
+                                        LineStyleItem.Constraints.Add("FirstInvalidLineStyle", 4);
+                                        LineStyleItem.Constraints.Add("NoLine", 5);
+                                        LineStyleItem.Constraints.Add("SingleLine", 6);
+                                        LineStyleItem.Expanded = true;
+                                        LineStyleItem.ValueMetrics.Font.Bold = true;
                                         FontItem = LinePropertyCategory.AddChildItem(XtremePropertyGrid.PropertyItemType.xtpItemTypeNumber, "Line Thickness", lineobjectAssociatedWithThisNode.LineThickness);
                                         LinePropertyCategory.Expanded = true;
                                         FontItem.ValueMetrics.Font.Bold = true;
