@@ -422,8 +422,7 @@ namespace NorleNia.Themes
                 CustomizedNode = xmlThemeList.SelectNodes("//Query/CustomizedThemes/FileName");
                 int Indexer = 0;
                 objStandardTheme = new Theme();
-                string MyName = "No Theme";
-                objStandardTheme.Name = MyName;
+                objStandardTheme.Name = "No Theme";
                 objStandardTheme.IsCustomized = false;
                 objStandardTheme.XmlThemeDoc = null;
                 // "No Theme" always takes the first slot. Its XmlThemeDoc stays null, and
@@ -431,12 +430,11 @@ namespace NorleNia.Themes
                 // theme.
                 MyPanelItems.Add(Indexer, HelperClass.clsHelper.getTranslation("No Theme", showMessageBox: false), XTPTaskPanelItemType.xtpTaskItemTypeLink, null);
                 HelperClass.clsModule.MyThemeCollection.Add(objStandardTheme);
-                MyName = null;
                 foreach (XmlNode sect in StandardNode)
                 {
                     Indexer += 1;
                     objStandardTheme = new Theme();
-                    string strName = sect.InnerXml.ToString().Trim();
+                    string strName = sect.InnerXml.Trim();
                     // The last four characters of the returned file name are dropped. For example,
                     // a 9-character "Ocean.xml" becomes "Ocean". A name shorter than four
                     // characters throws here.
@@ -446,19 +444,19 @@ namespace NorleNia.Themes
                     // XmlThemeDoc is left null so that the theme file is only fetched from the
                     // server when the theme is first shown (see ShowTheme).
                     objStandardTheme.XmlThemeDoc = null;
-                    MyPanelItems.Add(Indexer, objStandardTheme.Name.ToString(), XTPTaskPanelItemType.xtpTaskItemTypeLink, null);
+                    MyPanelItems.Add(Indexer, objStandardTheme.Name, XTPTaskPanelItemType.xtpTaskItemTypeLink, null);
                     HelperClass.clsModule.MyThemeCollection.Add(objStandardTheme);
                 }
                 foreach (XmlNode sect in CustomizedNode)
                 {
                     Indexer += 1;
                     objCustomizedTheme = new Theme();
-                    string strName = sect.InnerXml.ToString().Trim();
+                    string strName = sect.InnerXml.Trim();
                     strName = strName.Substring(0, strName.Length - 4);
                     objCustomizedTheme.Name = strName;
                     objCustomizedTheme.IsCustomized = true;
                     objCustomizedTheme.XmlThemeDoc = null;
-                    MyPanelItems.Add(Indexer, objCustomizedTheme.Name.ToString(), XTPTaskPanelItemType.xtpTaskItemTypeLink, null);
+                    MyPanelItems.Add(Indexer, objCustomizedTheme.Name, XTPTaskPanelItemType.xtpTaskItemTypeLink, null);
                     HelperClass.clsModule.MyThemeCollection.Add(objCustomizedTheme);
                 }
             }
@@ -1424,12 +1422,10 @@ namespace NorleNia.Themes
                 int GroupHeaderCount = 0;
                 int PageFooterCount = 0;
                 int ReportFooterCount = 0;
-                string TextLeft = string.Empty;
 
                 foreach (Section _section in myReportDocument.ReportDefinition.Sections)
                 {
                     TreeNode MySectionTreeNode = new TreeNode();
-                    TextLeft = _section.Name;
                     switch (_section.Kind)
                     {
                         case CrystalDecisions.Shared.AreaSectionKind.Detail:
@@ -1775,7 +1771,7 @@ namespace NorleNia.Themes
                     ShowThemeObjects(_section, SectionNode);
                     if (SectionNode.Attributes.GetNamedItem("BackColor") != null)
                     {
-                        _section.SectionFormat.BackgroundColor = System.Drawing.ColorTranslator.FromWin32(Convert.ToInt32(SectionNode.Attributes.GetNamedItem("BackColor").Value.ToString()));
+                        _section.SectionFormat.BackgroundColor = System.Drawing.ColorTranslator.FromWin32(Convert.ToInt32(SectionNode.Attributes.GetNamedItem("BackColor").Value));
                     }
                 }
             }
@@ -1877,7 +1873,6 @@ namespace NorleNia.Themes
                 XmlNode TextNode = SectionNode.SelectSingleNode("TextObject");
                 // The style is rebuilt from Regular, so a style flag absent from the XML is turned
                 // off rather than kept from the current font.
-                Font fnt = _TextObject.Font;
                 if (TextNode != null)
                 {
                     FontStyle fs = FontStyle.Regular;
@@ -2108,7 +2103,6 @@ namespace NorleNia.Themes
                                 case CrystalDecisions.Shared.ReportObjectKind.LineObject:
                                     {
                                         wndPropertyGrid.Categories.Clear();
-                                        string tg = treeNode.Tag.ToString();
                                         XtremePropertyGrid.PropertyGridItem LinePropertyCategory = wndPropertyGrid.AddCategory("Line Object Property");
                                         LineObject lineobjectAssociatedWithThisNode = (LineObject)myReportDocument.ReportDefinition.Sections[treeNode.Parent.Name].ReportObjects[Int32.Parse(treeNode.StateImageKey)];
                                         XtremePropertyGrid.PropertyGridItem LinePropertyName = LinePropertyCategory.AddChildItem(XtremePropertyGrid.PropertyItemType.xtpItemTypeText, "Name", treeNode.Text);
@@ -2412,7 +2406,7 @@ namespace NorleNia.Themes
             try
             {
                 XmlAttribute BackColorAttribute = XmlTheme.CreateAttribute("BackColor");
-                BackColorAttribute.Value = BackColor.ToString();
+                BackColorAttribute.Value = BackColor;
                 NodeToAddTo.Attributes.Append(BackColorAttribute);
             }
             catch (System.Exception ex)
@@ -2550,7 +2544,7 @@ namespace NorleNia.Themes
                 AddXmlBackColor(System.Drawing.ColorTranslator.ToWin32(MyTextObject.Border.BackgroundColor).ToString(), TextNode);
                 AddXmlForeColor(System.Drawing.ColorTranslator.ToWin32(MyTextObject.Color).ToString(), TextNode);
                 AddXmlBold(MyTextObject.Font.Bold.ToString(), TextNode);
-                AddXmlFontName(MyTextObject.Font.Name.ToString(), TextNode);
+                AddXmlFontName(MyTextObject.Font.Name, TextNode);
                 AddXmlFontSize(MyTextObject.Font.Size.ToString(), TextNode);
                 AddXmlItalic(MyTextObject.Font.Italic.ToString(), TextNode);
                 AddXmlStrikeThrough(MyTextObject.Font.Strikeout.ToString(), TextNode);
@@ -2675,10 +2669,9 @@ namespace NorleNia.Themes
                 XmlNode FieldNode = XmlTheme.CreateNode(XmlNodeType.Element, "FieldObject", null);
                 AddXmlName("FieldObject", FieldNode);
                 AddXmlBackColor(System.Drawing.ColorTranslator.ToWin32(MyFieldObject.Border.BackgroundColor).ToString(), FieldNode);
-                AddXmlBackColor(System.Drawing.ColorTranslator.ToWin32(MyFieldObject.Border.BackgroundColor).ToString(), FieldNode);
                 AddXmlForeColor(System.Drawing.ColorTranslator.ToWin32(MyFieldObject.Color).ToString(), FieldNode);
                 AddXmlBold(MyFieldObject.Font.Bold.ToString(), FieldNode);
-                AddXmlFontName(MyFieldObject.Font.Name.ToString(), FieldNode);
+                AddXmlFontName(MyFieldObject.Font.Name, FieldNode);
                 AddXmlFontSize(MyFieldObject.Font.Size.ToString(), FieldNode);
                 AddXmlItalic(MyFieldObject.Font.Italic.ToString(), FieldNode);
                 AddXmlStrikeThrough(MyFieldObject.Font.Strikeout.ToString(), FieldNode);
@@ -2975,7 +2968,7 @@ namespace NorleNia.Themes
             {
                 // Only clicks in group 0, the theme list, change the theme. Items in the other
                 // groups host controls.
-                if ((e.item.Group.Id == 0))
+                if (e.item.Group.Id == 0)
                 {
                     TPGItemClicked = e.item;
                     ThemeSelectionChanged(e.item);
